@@ -55,10 +55,8 @@ public class gpservicelogin : MonoBehaviour {
         else if(login) //True ise leaderboard gösteriliyor ve score google play'e gönderiliyor.
         {
 			
-        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(leaderboard);
-		// The score is sent after the leaderboard opens, so the board shown may lack the latest
-		// best.
 		OnAddScoreToLeaderBorad();
+        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(leaderboard);
         }
     }
  
