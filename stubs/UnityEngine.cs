@@ -48,7 +48,6 @@ namespace UnityEngine
             Engine.scene.Add(this);
         }
 
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => active = value;
         public T AddComponent<T>() where T : Component, new()
