@@ -163,6 +163,7 @@ public class ball : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
+		if(sec > 0) debug();
 		// Both branches count the same way, so the timer runs whether or not the ball is touching
 		// a wall and resets on each contact change.
 		if(stay && !lifend.gameend) //Oyun bitmediyse ve top 6 saniyeden uzun süre takılı kalırsa debug çalışır.
@@ -190,8 +191,8 @@ public class ball : MonoBehaviour {
 	{
 		camposvec = campos.transform.position;
 		transform.position = camposvec;
-		// sec only grows by one frame's deltaTime per call, and debug runs once per 6-second
-		// window, so the freeze is released on a later call once sec passes 0.02.
+		// sec grows by one frame's deltaTime per call, and FixedUpdate calls debug again while sec
+		// is above 0, so the freeze is released on the next step once sec passes 0.02.
 		sec += Time.deltaTime;
 		physics.constraints = RigidbodyConstraints2D.FreezeAll;
 		if(sec > 0.02) //Top 0,02 saniye boyunca sabitlenir

@@ -237,11 +237,12 @@ public class GameTests
     public void AStuckBallGoesBackToCamposHeldThenFree()
     {
         Level();
-        Do("wait 6.1");
+        Do("wait 5.8");
         var body = Find("ball").GetComponent<Rigidbody2D>();
+        for (int i = 0; i < 30 && body.constraints == RigidbodyConstraints2D.None; i++) Do("wait 0.02");
         Assert.Equal(3, Height("ball"), 2);
         Assert.Equal(RigidbodyConstraints2D.FreezeAll, body.constraints);
-        Do("wait 6");
+        Do("wait 0.02");
         Assert.Equal(RigidbodyConstraints2D.None, body.constraints);
     }
 
