@@ -7,21 +7,21 @@ public class FadeInFaller : MonoBehaviour
     private SpriteRenderer rend;
     public GameObject uppoint;
     public GameObject downpoint;
-    private Rigidbody2D physics1;
+    private Rigidbody2D physics;
 
     // Start is called before the first frame update
     void Start()
     {
         // Alpha is zeroed before the fade starts so the sprite never shows at full opacity first.
         rend = GetComponent<SpriteRenderer>();
-        Color colofrezg = rend.color;
-        colofrezg.a = 0f;
-        rend.color = colofrezg;
+        Color color = rend.color;
+        color.a = 0f;
+        rend.color = color;
         StartCoroutine(fadein());
         rend = GetComponent<SpriteRenderer>();
-        physics1 = GetComponent<Rigidbody2D>();
+        physics = GetComponent<Rigidbody2D>();
         // Velocity is set once; teleporting at the downpoint keeps it, which loops the fall.
-        physics1.velocity = new Vector3(0, -2);
+        physics.velocity = new Vector3(0, -2);
     }
 
     private void OnTriggerEnter2D(Collider2D col)
