@@ -240,59 +240,59 @@ public class shopcontrol : MonoBehaviour
     /// back from PlayerPrefs. All purchase methods keep this order: pay, save, show, then mark
     /// owned.
     /// </summary>
-    public void colorblue(int pride)
+    public void colorblue(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         // FixedUpdate picks this flag up on the next physics step and hides this Buy button.
         PlayerPrefs.SetInt("colorblue", 1);
     }
-    public void colorgreen(int pride)
+    public void colorgreen(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("colorgreen", 1);
     }
-    public void colororange(int pride)
+    public void colororange(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("colororange", 1);
     }
-    public void colorpurple(int pride)
+    public void colorpurple(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("colorpurple", 1);
     }
-    public void colorNice(int pride)
+    public void colorNice(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("colorNice", 1);
     }
-    public void colorNfire(int pride)
+    public void colorNfire(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("colorNfire", 1);
     }
-    public void jump1(int pride)
+    public void jump1(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("jump1", 1);
     }
-    public void jump2(int pride)
+    public void jump2(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("jump2", 1);
@@ -301,30 +301,30 @@ public class shopcontrol : MonoBehaviour
     /// Example: buying gold with 60 coins leaves 10, so the next FixedUpdate disables every Buy
     /// button from Nice (13) upward.
     /// </summary>
-    public void gold(int pride)
+    public void gold(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("gold", 1);
     }
-    public void luckygold(int pride)
+    public void luckygold(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("luckygold", 1);
     }
-    public void space(int pride)
+    public void space(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("space", 1);
     }
-    public void mx(int pride)
+    public void mx(int price)
     {
-        coin = coin - pride;
+        coin = coin - price;
         PlayerPrefs.SetInt("coin", coin);
         cointext.text = PlayerPrefs.GetInt("coin") + "";
         PlayerPrefs.SetInt("mx", 1);
